@@ -9,7 +9,7 @@ namespace BaseExtensions
         public static string ValueOrDefault(this XAttribute i_Attribute)
         {
             // Missing attribute and empty value both collapse to "".
-            if (i_Attribute == null || CLRExtensions.IsNullOrEmpty(i_Attribute.Value))
+            if (i_Attribute == null || StringExtensions.IsNullOrEmpty(i_Attribute.Value))
             {
                 return "";
             }
@@ -19,19 +19,19 @@ namespace BaseExtensions
 
         public static string TrimmedValueOrDefault(this XAttribute i_Attribute, char[] i_TrimCharacters)
         {
-            return (i_Attribute != null && !CLRExtensions.IsNullOrEmpty(i_Attribute.Value) ? i_Attribute.Value : "").Trim(i_TrimCharacters);
+            return (i_Attribute != null && !StringExtensions.IsNullOrEmpty(i_Attribute.Value) ? i_Attribute.Value : "").Trim(i_TrimCharacters);
         }
 
         public static int? ValueInt(this XAttribute i_Attribute)
         {
             // A missing or empty attribute gives -1 rather than null; non-numeric text throws.
-            return i_Attribute != null && !CLRExtensions.IsNullOrEmpty(i_Attribute.Value) ? Convert.ToInt32(i_Attribute.Value) : -1;
+            return i_Attribute != null && !StringExtensions.IsNullOrEmpty(i_Attribute.Value) ? Convert.ToInt32(i_Attribute.Value) : -1;
         }
 
         public static ulong? ValueUInt64(this XAttribute i_Attribute)
         {
             // A missing or empty attribute gives 0; non-numeric or negative text throws.
-            return i_Attribute != null && !CLRExtensions.IsNullOrEmpty(i_Attribute.Value) ? Convert.ToUInt64(i_Attribute.Value) : 0;
+            return i_Attribute != null && !StringExtensions.IsNullOrEmpty(i_Attribute.Value) ? Convert.ToUInt64(i_Attribute.Value) : 0;
         }
 
         public static decimal ValueDecimalOrDefault(this XAttribute i_Attribute, decimal? i_Default = default(decimal?))
@@ -39,7 +39,7 @@ namespace BaseExtensions
             decimal returnVal;
             // Parses with the current thread culture, so "1.5" and "1,5" read differently per
             // machine.
-            if (!decimal.TryParse(i_Attribute != null && !CLRExtensions.IsNullOrEmpty(i_Attribute.Value) ? i_Attribute.Value : "", out returnVal))
+            if (!decimal.TryParse(i_Attribute != null && !StringExtensions.IsNullOrEmpty(i_Attribute.Value) ? i_Attribute.Value : "", out returnVal))
             {
                 returnVal = i_Default ?? default(decimal);
             }
@@ -51,7 +51,7 @@ namespace BaseExtensions
             decimal returnVal;
             // NumberStyles.Any with "en" accepts thousands separators, currency signs and
             // exponents, e.g. "1,234.5" gives 1234.5.
-            if (!decimal.TryParse(i_Attribute != null && !CLRExtensions.IsNullOrEmpty(i_Attribute.Value) ? i_Attribute.Value : "",
+            if (!decimal.TryParse(i_Attribute != null && !StringExtensions.IsNullOrEmpty(i_Attribute.Value) ? i_Attribute.Value : "",
                 System.Globalization.NumberStyles.Any,
                 _UsCulture,
                 out returnVal))
@@ -65,7 +65,7 @@ namespace BaseExtensions
         {
             double returnVal;
             // Unparsable or missing values fall back to i_Default, or 0 when that is null.
-            if (!double.TryParse(i_Attribute != null && !CLRExtensions.IsNullOrEmpty(i_Attribute.Value) ? i_Attribute.Value : "",
+            if (!double.TryParse(i_Attribute != null && !StringExtensions.IsNullOrEmpty(i_Attribute.Value) ? i_Attribute.Value : "",
                 System.Globalization.NumberStyles.Any,
                 _UsCulture,
                 out returnVal))
@@ -80,7 +80,7 @@ namespace BaseExtensions
             bool returnVal;
             // bool.TryParse accepts only "true"/"false" in any case and with surrounding spaces;
             // "1" or "yes" falls back to i_Default.
-            if (!bool.TryParse(i_Attribute != null && !CLRExtensions.IsNullOrEmpty(i_Attribute.Value) ? i_Attribute.Value : "", out returnVal))
+            if (!bool.TryParse(i_Attribute != null && !StringExtensions.IsNullOrEmpty(i_Attribute.Value) ? i_Attribute.Value : "", out returnVal))
             {
                 returnVal = i_Default ?? default(bool);
             }
