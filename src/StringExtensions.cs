@@ -61,7 +61,7 @@ namespace BaseExtensions
                 {
                     // Strictly greater, so exactly 1024 bytes falls through to "1024 Bytes" rather
                     // than "1 KB".
-                    if (bytes > len)
+                    if (bytes > len || (bytes == 1 && len == 1))
                     {
                         // For 1536 bytes this gives "1.5 KB"; "##.##" keeps at most two decimals.
                         return String.Format("{0:##.##} {1}", decimal.Divide(bytes, (decimal)len), size);
